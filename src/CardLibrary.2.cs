@@ -976,3 +976,97 @@ public class Outcome
         isPopup = isPopup_;
     }
 }
+
+//a wrinkle a card needs to be valid: min <= wrinkle <= max
+[System.Serializable]
+public class WrinkleReq : Wrinkle
+{
+    protected int min;
+    protected int max;
+
+    public WrinkleReq(WrinkleNum wrinkle_, int min_, int max_)
+    {
+        w = wrinkle_;
+        min = min_;
+        max = max_;
+    }
+
+    public bool isValid(ref int[] _WrinkleNums)
+    {
+        return min <= _WrinkleNums[(int)w] && _WrinkleNums[(int)w] <= max;
+    }
+
+    public string name()
+    {
+        return w.ToString();
+    }
+}
+
+//what a card costs to play (nothing reads costs yet)
+[System.Serializable]
+public class WrinkleCost : Wrinkle
+{
+    protected int cost;
+
+    public WrinkleCost(WrinkleNum wrinkle_, int cost_)
+    {
+        w = wrinkle_;
+        cost = cost_;
+    }
+}
+
+//index into pWrinkleNums: the order is fixed
+public enum WrinkleNum
+{
+    POWER,
+    PIETY,
+    BRINE,
+    FOLLOWERS,
+    DATA,
+    UPTIME,
+    CREDIT,
+    Halio,
+    Jelly,
+    Crab,
+    Vliegende,
+    Dymocode,
+    Spongenun,
+    Squidbot,
+    Luck,
+    Manual,
+    BOOTING,
+    DOWNLOADING,
+    TIDES,
+    EPILOGUE
+};
+
+public enum RoomLoc
+{
+    FRONT_END,
+    BACK_END,
+    HARDWARE,
+    INVALID_ROOMLOC
+};
+
+//which clergy an outcome needs
+public enum ClergySlot
+{
+    SPONGENUN,
+    SQUIDBOT,
+    SPONGENUN_AND_SQUIDBOT,
+    EITHER,
+    NEITHER,
+    INVALID_CLERGYSLOT
+};
+
+public enum PriorityNum
+{
+    NOT_PRIORITY,
+    PRIORITY
+};
+
+public enum WrinkleValSet
+{
+    INCREMENT,
+    SET
+};
