@@ -107,11 +107,15 @@ public class BlackoutScreen : MonoBehaviour
     }
 
     /// <summary>
-    /// Cards are returned to the hand before the restart, then login resets everything again.
+    /// Cards are returned to the hand and the rooms unlocked before the restart, then login resets
+    /// everything again.
     /// </summary>
     void onClickEndBtn()
     {
         cLibrary.cardHandViz.returnCardsToHand();
+        cLibrary.FrontEnd.setSubmitted(false);
+        cLibrary.BackEnd.setSubmitted(false);
+        cLibrary.Hardware.setSubmitted(false);
         cLibrary.restart();
         loginScreen();
 
