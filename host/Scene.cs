@@ -31,8 +31,7 @@ public static class Scene
 
     static Button MakeButton(string name, GameObject parent, float x, float y, string text)
     {
-        Button b = MakeText(name, parent, x, y, text).gameObject.AddComponent<Button>();
-        return b;
+        return MakeText(name, parent, x, y, text).gameObject.AddComponent<Button>();
     }
 
     static void MakeRoom<T>(string name, float x, string code, GameObject canvas) where T : RoomViz, new()

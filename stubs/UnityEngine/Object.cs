@@ -36,17 +36,13 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal bool awoken;
         internal bool started;
     }
 
-    public class Camera : Behaviour
+    public class Camera : Component
     {
     }
 
