@@ -15,7 +15,7 @@ public class Player
         for (int i = 0; i < n; i++) World.Frame();
     }
 
-    static GameObject Named(string name)
+    public static GameObject Named(string name)
     {
         return World.Objects().FirstOrDefault(o => o.name == name);
     }

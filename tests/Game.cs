@@ -28,7 +28,7 @@ public class Game
     public CardViz Disk(int i) => Lib.cardHandViz.cardVizs[i];
     public string[] Hand => Lib.cardHandViz.cardVizs.Select(d => d.getCard().title).ToArray();
     public static Card CardNamed(string title) => CardLibrary.allCards.First(c => c.title == title);
-    public static GameObject Named(string name) => World.Objects().First(o => o.name == name);
+    public static GameObject Named(string name) => Player.Named(name);
 
     public string Do(params string[] commands)
     {
