@@ -42,6 +42,7 @@ public class BlackoutScreen : MonoBehaviour
     void loginScreen()
     {
         screen = screenNum.LOGIN;
+        t.text = "";
 
         startBtn.gameObject.SetActive(true);
         creditBtn.gameObject.SetActive(true);

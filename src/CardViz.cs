@@ -314,7 +314,7 @@ public class CardViz : MonoBehaviour, IDragHandler, IPointerEnterHandler, IPoint
        	else if (RectTransformUtility.RectangleContainsScreenPoint(DropRectBE, Input.mousePosition) && BackEnd.GetComponent<BackendViz>().tryIntoRoom(this.gameObject)) 
        	{
 	    	this.transform.position          	 	= DropRectBE.position; 
-	    	this.GetComponent<RectTransform>().sizeDelta = DropRectFE.sizeDelta;
+	    	this.GetComponent<RectTransform>().sizeDelta = DropRectBE.sizeDelta;
 	    	handleRoomSlots(RoomLoc.BACK_END);
 	    	roomTitleText.gameObject.SetActive(true);
 	    	roomTitleText.text = "-->BACKEND";
@@ -322,7 +322,7 @@ public class CardViz : MonoBehaviour, IDragHandler, IPointerEnterHandler, IPoint
        	else if (RectTransformUtility.RectangleContainsScreenPoint(DropRectHW, Input.mousePosition) && Hardware.GetComponent<HardwareViz>().tryIntoRoom(this.gameObject)) 
        	{
 	    	this.transform.position          	 	= DropRectHW.position; 
-	    	this.GetComponent<RectTransform>().sizeDelta = DropRectFE.sizeDelta;
+	    	this.GetComponent<RectTransform>().sizeDelta = DropRectHW.sizeDelta;
 
 	    	handleRoomSlots(RoomLoc.HARDWARE);
 	    	roomTitleText.gameObject.SetActive(true);

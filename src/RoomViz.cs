@@ -118,6 +118,7 @@ public abstract class RoomViz : MonoBehaviour, IPointerEnterHandler, IPointerExi
         if (mouseIsOver)
         {
             Vector2 mousePos_ = new Vector2(Input.mousePosition.x + mouseOverText.GetComponent<RectTransform>().sizeDelta.x/2+3, Input.mousePosition.y - mouseOverText.GetComponent<RectTransform>().sizeDelta.y / 2+3);
+            mouseOverText.transform.position = mousePos_;
         }
 
     }

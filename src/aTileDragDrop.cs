@@ -122,6 +122,10 @@ public abstract class aTileDragDrop : MonoBehaviour, IDragHandler, IPointerEnter
     /// </summary>
     public void OnEndDrag(PointerEventData eventData)
     {
+        if (FrontEnd.GetComponent<RoomViz>().hasClergySlot(getClergyNum()) && FrontEnd.GetComponent<RoomViz>().isSubmitted()) { return; }
+        else if (BackEnd.GetComponent<RoomViz>().hasClergySlot(getClergyNum()) && BackEnd.GetComponent<RoomViz>().isSubmitted()) { return; }
+        else if (Hardware.GetComponent<RoomViz>().hasClergySlot(getClergyNum()) && Hardware.GetComponent<RoomViz>().isSubmitted()) { return; }
+
         RoomViz hoverRoom = getRoomVizFromMousePos();
         if (hoverRoom == null) { returnHome(); return; }
 

@@ -17,7 +17,7 @@ public class JobTests
         Assert.StartsWith("cannot click StartButton", g.player.Do("click StartButton"));
         g.Do("click CreditsBackButton");
         Assert.True(g.Sees("StartButton") && g.Sees("CreditsButton"));
-        Assert.False(g.Sees("CreditsBackButton"));
+        Assert.False(g.Sees("CreditsBackButton") || g.Sees("BlackoutText"));
     }
 
     [Fact]
@@ -137,6 +137,13 @@ public class JobTests
         g.Do("drag Disk0 CardHand");
         Assert.Equal("Sermon", g.Lib.FrontEnd.getCardInsideTitle());
 
+        g.Disk(2).LoadCard(Game.CardNamed("Archive"));
+        g.Do("drag Disk2 Backend", "click BE_SubmitButton", "drag Squidbot Backend");
+        Vector3 seated = Game.Named("Squidbot").transform.position;
+        g.Do("drag Squidbot CardHand");
+        Assert.Equal(seated, Game.Named("Squidbot").transform.position);
+        Assert.Equal(ClergySlot.SQUIDBOT, g.Lib.BackEnd.tileToClergySlot());
+
         g.Lib.pWrinkleNums[(int)WrinkleNum.UPTIME] = 0;
         g.Do("drag Disk1 Hardware", "click HW_SubmitButton");
         Assert.Equal(0, g.Stat(WrinkleNum.UPTIME));
@@ -200,6 +207,7 @@ public class JobTests
         Assert.True(g.Sees("EndButton"));
         g.Do("click EndButton");
         Assert.True(g.Sees("StartButton") && g.Sees("CreditsButton"));
+        Assert.False(g.Sees("BlackoutText"));
         Assert.Equal(100, g.Stat(WrinkleNum.Luck));
         Assert.Equal(0, g.Lib.pWrinkleNums.Sum() - 100);
         Assert.Equal(new[] { "Mach-3", "NanoNun" }, g.Hand.Take(2));
