@@ -215,7 +215,7 @@ public partial class CardLibrary : MonoBehaviour
         // Drawn cards were removed from their lists, so any match between the hand and the deck
         // means a card was not removed.
         repeatingCardInHandAndDeck();
-        checkForDuplicateHardCards();
+        checkForDuplicateHandCards();
         checkForDuplicateDeckCards();
         checkForDuplicatePriorityAndAvailable();
     }
@@ -224,7 +224,7 @@ public partial class CardLibrary : MonoBehaviour
     /// Compares each pair of hand slots once (j &lt; i), so n slots cost n(n-1)/2 checks. Only
     /// logs; the hand is left as it is.
     /// </summary>
-    public void checkForDuplicateHardCards()
+    public void checkForDuplicateHandCards()
     {
         for (int i=0; i < cardHandViz.getHandSize(); i++)
         {
