@@ -674,7 +674,7 @@ public partial class CardLibrary : MonoBehaviour
         if (pWrinkleNums[(int)WrinkleNum.Dymocode] > 0)//print the deity-relevant story
         {
             blackoutScreen.GetComponent<BlackoutScreen>().screen = screenNum.DEITY;
-            blackoutScreen.GetComponent<BlackoutScreen>().ep2 = getEpil1String();
+            blackoutScreen.GetComponent<BlackoutScreen>().ep2 = getEpil2String();
 
             // Luck starts at 100, so a player whose luck never dropped gets the lucky ending.
             if (pWrinkleNums[(int)WrinkleNum.Luck] >= 100)//lucky abbess
@@ -721,7 +721,7 @@ public partial class CardLibrary : MonoBehaviour
         }
     }
 
-    public string getEpil1String()
+    public string getEpil2String()
     {
         // Checked in order and first match wins, so Vliegende overrides any mix of the other
         // three. The rest only match exact counts that add up to 3, one per category.

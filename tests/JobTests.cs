@@ -200,7 +200,7 @@ public class JobTests
         Assert.Equal(screenNum.DEITY, blackout.screen);
         Assert.Equal(blackout.ep1, g.TextOf("BlackoutText"));
         g.Do("press");
-        Assert.Equal(blackout.ep1 + g.Lib.getEpil1String(), g.TextOf("BlackoutText"));
+        Assert.Equal(blackout.ep1 + g.Lib.getEpil2String(), g.TextOf("BlackoutText"));
         Assert.DoesNotContain("BUG", g.TextOf("BlackoutText"));
         Assert.False(g.Sees("EndButton"));
         g.Do("press");

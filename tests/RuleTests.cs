@@ -60,7 +60,7 @@ public class RuleTests
         lib.pWrinkleNums[(int)WrinkleNum.Jelly] = jelly;
         lib.pWrinkleNums[(int)WrinkleNum.Crab] = crab;
         lib.pWrinkleNums[(int)WrinkleNum.Vliegende] = vliegende;
-        Assert.Contains(named, lib.getEpil1String());
+        Assert.Contains(named, lib.getEpil2String());
     }
 
     [Theory]
