@@ -82,9 +82,8 @@ public partial class CardLibrary : MonoBehaviour
         {
             pWrinkleNums[i] = 0;//num[i] = number of wrinkle of type i upon start of game
         }
-        // Index 14 is the stat whose ending checks compare against 100 as WrinkleNum.Luck, so the
-        // game starts exactly at that threshold.
-        pWrinkleNums[14] = 100;//Start the game with 100 luck
+        // The ending checks compare Luck against 100, so the game starts exactly at that threshold.
+        pWrinkleNums[(int)WrinkleNum.Luck] = 100;//Start the game with 100 luck
 
         // The three slot objects must be found before the hand is drawn and before clergyHideCheck
         // and unPopupMode, which use them.
@@ -123,7 +122,7 @@ public partial class CardLibrary : MonoBehaviour
         {
             pWrinkleNums[i] = 0;//num[i] = number of wrinkle of type i upon start of game
         }
-        pWrinkleNums[14] = 100;//Start the game with 100 luck
+        pWrinkleNums[(int)WrinkleNum.Luck] = 100;//Start the game with 100 luck
 
         sortDeck_drawHand();
 
@@ -584,21 +583,21 @@ public partial class CardLibrary : MonoBehaviour
         string str = "";
         for (int i = 0; i < pWrinkleNums.Length; i++)
         {
-            // Assumes indices 12 and up are clergy and other hidden stats; everything from 12 on
-            // is skipped.
-            if (i >= 12)//dont print clergy
+            // Assumes Spongenun and every stat after it are clergy and other hidden stats; all of
+            // them are skipped.
+            if (i >= (int)WrinkleNum.Spongenun)//dont print clergy
                 break;
-            // Indices 7 to 11 appear only once they reach at least 1; the rest always appear, even
+            // Halio to Dymocode appear only once they reach at least 1; the rest always appear, even
             // at zero.
-            if (i == 7 && pWrinkleNums[i] < 1)//dont print starfish
+            if (i == (int)WrinkleNum.Halio && pWrinkleNums[i] < 1)//dont print starfish
                 continue;
-            if (i == 8 && pWrinkleNums[i] < 1)//dont print jellyfish
+            if (i == (int)WrinkleNum.Jelly && pWrinkleNums[i] < 1)//dont print jellyfish
                 continue;
-            if (i == 9 && pWrinkleNums[i] < 1)//dont print crabulon
+            if (i == (int)WrinkleNum.Crab && pWrinkleNums[i] < 1)//dont print crabulon
                 continue;
-            if (i == 10 && pWrinkleNums[i] < 1)//dont print VLIEGENDE
+            if (i == (int)WrinkleNum.Vliegende && pWrinkleNums[i] < 1)//dont print VLIEGENDE
                 continue;
-            if (i == 11 && pWrinkleNums[i] < 1)//dont print dymocode
+            if (i == (int)WrinkleNum.Dymocode && pWrinkleNums[i] < 1)//dont print dymocode
                 continue;
 
             str += ((WrinkleNum)i).ToString();
