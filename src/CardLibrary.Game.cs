@@ -19,7 +19,7 @@ public partial class CardLibrary : MonoBehaviour
     public static List<Card> priorityCards = new List<Card>();
 
     /// <summary>
-    /// Set to true here and never changed in the shown code.
+    /// Set to true here and never changed.
     /// </summary>
     private bool loadAllCardsSuccess = true;
     /// <summary>
@@ -141,8 +141,8 @@ public partial class CardLibrary : MonoBehaviour
         priorityCards.Clear();
         for (int i=0; i < allCards.Count; i++)
         {
-            // pWrinkleNums is passed by ref, so isValid can read the live stats without a copy of
-            // the array.
+            // isValid only reads pWrinkleNums; an array is never copied, with or without ref, so
+            // it always sees the live stats.
             if (allCards[i].isValid(ref pWrinkleNums))
             {
                 if (allCards[i].getPriorityNum() == PriorityNum.PRIORITY)

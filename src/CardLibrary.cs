@@ -53,7 +53,7 @@ public partial class CardLibrary : MonoBehaviour
     public Button submitAllButton;
 
     /// <summary>
-    /// Two counters start at zero, indexed 0 and 1; any index outside that range throws at runtime.
+    /// Two counters until Awake replaces the array with one counter per WrinkleNum.
     /// </summary>
     public int[] pWrinkleNums = { 0, 0 };
     public Text wrinkleText;
